@@ -948,13 +948,13 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 			showDialog (ItemDatas[id].ItemRAT, ItemDatas[id].ItemRAS, true);
 		}
 	}
-	public void showDialog (string st, int chara, bool prop)
+	public void showDialog (string st, int chara, bool prop = false)
 	{
 		character.spriteName = "chara_" + chara;
 		showDialog (st, prop);
 	}
 	
-	public void showDialog (string st, bool prop)
+	public void showDialog (string st, bool prop = false)
 	{
 		talkEnd = false;
 		// Typing time grows with length at 0.05 s per character, so 40 characters take 2 s.
