@@ -226,6 +226,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		NGUITools.soundVolume = seFlag ? 1f : 0f;
 		bgmLb.text = bgmFlag ? "ON" : "OFF";
 		seLb.text = seFlag ? "ON" : "OFF";
+		pLb.text = pointFlag ? "ON" : "OFF";
 		ChangeBGM(PlayAudio.Title,true);
 		
 		OnResetItem();
