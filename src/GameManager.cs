@@ -1112,6 +1112,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 		} else {
 			pointLB.text = "×" + string.Format("{0:D3}",pointCount);
 		}
+		PlayerPrefs.SetInt("PlayerPrefsPointCount", pointCount);
 	}
 	
 	public void hideConfirm ()
