@@ -485,9 +485,9 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 	{
 		if (op) {
 			ChangeBGM (PlayAudio.StageSelect,true);
-			// Only the first automatic opening goes on to stage select; when replayed from the
-			// title, the opening just returns.
-			if (playCount == 1) {
+			// Only the first automatic opening goes on to stage select (the replay button is still
+			// disabled then); when replayed from the title, the opening just returns.
+			if (!opBtn.isEnabled) {
 				opBtn.isEnabled = true;
 				StageSelect();
 			}
