@@ -96,7 +96,13 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random random = new System.Random();
+		static System.Random random = new System.Random();
+
+		/// <summary>Makes the numbers that follow repeatable.</summary>
+		public static void InitState(int seed)
+		{
+			random = new System.Random(seed);
+		}
 
 		/// <summary>The maximum is excluded.</summary>
 		public static int Range(int min, int max)
