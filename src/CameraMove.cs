@@ -8,7 +8,7 @@ using DG.Tweening;
 public class CameraMove : MonoBehaviour {
 	[SerializeField] public Transform[] directions;	//方向ごとのカメラ位置
 	[SerializeField] public Transform nowDirection;	//現在の方向
-	[SerializeField] private float moveTime = 0.5f;
+	private const float moveTime = 0.5f;
 
 	//方向を変える
 	public void Move(int num){
