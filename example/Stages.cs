@@ -169,7 +169,7 @@ public static class Stages
 		return Scene.Get<Transform>(g, "gimmickUI").GetChild(0).GetChild(depth);
 	}
 
-	/// <summary>An item the player can tap, named Item(id), with its model beside it.</summary>
+	/// <summary>An item the player can tap, named Item(id), with its model beside it and its own pick-up text.</summary>
 	static Item Item(Transform spot, int id, GameObject model = null)
 	{
 		return Item(spot, id, "Item" + id, model);
@@ -179,6 +179,8 @@ public static class Stages
 	{
 		Item item = Scene.Add<Item>(spot, name);
 		Scene.Set(item, "ItemID", id);
+		Scene.Set(item, "txt", "Something lies here: item " + id + ".");
+		Scene.Set(item, "chara", 2);
 		Scene.Set(item, "ItemObj", model ?? Scene.Child(spot, name + "Model"));
 		return item;
 	}

@@ -160,7 +160,10 @@ public class GameJobs : GameTest
 		Assert.Equal("Found a remote!", Message());
 		Assert.Equal("chara_5", Sprite("character"));
 		Close();
-		Pick("Item12");
+		Run("tap Item12.OnTapItemCustom");
+		Assert.Equal("Something lies here: item 12.", Message());
+		Assert.Equal("chara_2", Sprite("character"));
+		Close();
 		Run("call GameManager.OnTapItem 0");
 		Close();
 		Run("call GameManager.OnTapItem 0");
@@ -387,9 +390,18 @@ public class GameJobs : GameTest
 		Assert.True(Shown("GameOverUI"));
 		Assert.False(Shown("itemFrame"));
 		Assert.Contains("[Audio] audioBGM plays GameOver", Output);
-		Run("tap GameManager.OnGameOverTitle");
+		Run("tap GameManager.OnGameOverNext");
+		Assert.False(Shown("GameOverUI"));
+		Assert.True(Shown("SelectUI"));
+		Assert.Null(Find("Stage12"));
+		Run("tap GameManager.SelectStage 12");
+		Repeat(7, "tap GameManager.NextTalk");
+		Run("tap Gimmick12.showTablet", "wait 5");
+		Assert.Equal("10:00", Text("timeLable"));
+		Run("tap Gimmick12.OnCancel", "wait 600", "tap GameManager.OnGameOverTitle");
 		Assert.False(Shown("GameOverUI"));
 		Assert.True(Shown("titleUI"));
+		Assert.True(Find("itemFrame").activeSelf);
 		Assert.Null(Find("Stage12"));
 	}
 
