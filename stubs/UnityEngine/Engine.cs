@@ -44,9 +44,8 @@ namespace UnityEngine
 		public static void NewGame(string saveFolder)
 		{
 			foreach (GameObject obj in objects.ToArray()) {
-				obj.OnDestroy();
+				Object.Destroy(obj);
 			}
-			objects.Clear();
 			behaviours.Clear();
 			invokes.Clear();
 			routines.Clear();
