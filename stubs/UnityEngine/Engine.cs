@@ -33,6 +33,7 @@ namespace UnityEngine
 		internal static readonly List<Routine> routines = new List<Routine>();
 		static readonly Dictionary<int, Func<GameObject>> builders = new Dictionary<int, Func<GameObject>>();
 		static readonly Dictionary<int, GameObject> loaded = new Dictionary<int, GameObject>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static double now;
 		static int frame;
 		static bool inFrame;
@@ -188,14 +189,15 @@ namespace UnityEngine
 		/// <summary>Calls a method by name on the runtime type or a base type, private ones too.</summary>
 		internal static object Call(Component target, string method, params object[] args)
 		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType) {
-				foreach (MethodInfo info in type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
-					if (info.Name == method && info.GetParameters().Length == args.Length) {
-						return Invoke(info, target, args);
-					}
+			(Type, string, int) key = (target.GetType(), method, args.Length);
+			if (!methods.TryGetValue(key, out MethodInfo found)) {
+				for (Type type = target.GetType(); type != null && found == null; type = type.BaseType) {
+					found = Array.Find(type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic),
+						info => info.Name == method && info.GetParameters().Length == args.Length);
 				}
+				methods[key] = found;
 			}
-			return null;
+			return found == null ? null : Invoke(found, target, args);
 		}
 
 		/// <summary>Invokes a script method; an exception is printed as Unity's console shows it.</summary>
