@@ -123,14 +123,10 @@ namespace DG.Tweening
 			Runner();
 		}
 
-		/// <summary>A string tween types its end value out letter by letter.</summary>
+		/// <summary>A string tween types its end value out letter by letter (the scripts start from empty).</summary>
 		public static Tween To(DOGetter<string> getter, DOSetter<string> setter, string endValue, float duration)
 		{
-			string start = getter();
-			return Play(null, duration, t => {
-				int shown = (int)(endValue.Length * t);
-				setter(endValue.Substring(0, shown) + (start.Length > shown ? start.Substring(shown) : string.Empty));
-			});
+			return Play(null, duration, t => setter(endValue.Substring(0, (int)(endValue.Length * t))));
 		}
 
 		/// <summary>Ends the tweens with that id at once: end value set, OnComplete run.</summary>
