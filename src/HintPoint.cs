@@ -35,13 +35,12 @@ public class HintPoint : MonoBehaviour {
 	
 	void OnDisable(){
 		myChildTrans.DOPause();
+		CancelInvoke("TimeUP");
+		CancelInvoke("OnRandomMove");
 		// Disabling stops coroutines, so OnMoveComplete would never clear tweenFlag. Clearing it
 		// here lets OnRandomMove run again on the next enable.
 		if(tweenFlag&&moveNum>2){
 			tweenFlag = false;
-		}else{
-			CancelInvoke("TimeUP");
-			CancelInvoke("OnRandomMove");
 		}
 	}
 	

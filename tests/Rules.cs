@@ -44,6 +44,20 @@ public class Rules : GameTest
 	}
 
 	[Fact]
+	public void ATappedHintPointDoesNotCutTheNextOneShort()
+	{
+		Enter(3);
+		GameManager.Instance.HPPercent = 100;
+		GameManager.Instance.InterPercent = -1;
+		UnityEngine.Random.InitState(1);
+		for (int i = 0; i < 5; i++) {
+			Run("tap GameManager.MoveNext", "wait 0.6", "tap HintPoint.OnTap", "tap GameManager.hideHintPoint");
+		}
+		Run("wait 3", "tap GameManager.MoveNext", "wait 8");
+		Assert.True(Shown("hintPoint"));
+	}
+
+	[Fact]
 	public void ItemSlotsIgnoreEmptySlotsAndMoveTheCheck()
 	{
 		Enter(8);
