@@ -288,6 +288,7 @@ public class GameJobs : GameTest
 	public void AWatchedVideoGivesTheHint()
 	{
 		Enter(5);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Run("tap GameManager.OnHint", "tap GameManager.onMovie");
 		Assert.Contains("[Adfurikun] reward video played to its end", Output);
 		Assert.True(Shown("HintUI"));

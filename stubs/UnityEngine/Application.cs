@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.NetworkInformation;
 
 namespace UnityEngine
 {
@@ -22,8 +23,26 @@ namespace UnityEngine
 			get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
 		}
 
-		/// <summary>Settable, so that the host and tests can take the device offline.</summary>
-		public static NetworkReachability internetReachability { get; set; }
+		static NetworkReachability? reachability;
+
+		/// <summary>
+		/// This machine's network, read each time, unless a test has set it (Engine.NewGame
+		/// clears what was set).
+		/// </summary>
+		public static NetworkReachability internetReachability {
+			get {
+				if (reachability.HasValue) {
+					return reachability.Value;
+				}
+				return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+			}
+			set { reachability = value; }
+		}
+
+		internal static void ClearReachability()
+		{
+			reachability = null;
+		}
 
 		public static void LoadLevelAdditive(int index)
 		{

@@ -56,7 +56,7 @@ namespace UnityEngine
 			Time.time = 0;
 			Application.persistentDataPath = saveFolder;
 			System.IO.Directory.CreateDirectory(saveFolder);
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Application.ClearReachability();
 			PlayerPrefs.Load();
 		}
 
