@@ -175,6 +175,7 @@ public class Host
 		UILabel label = t.GetComponent<UILabel>();
 		UISprite sprite = t.GetComponent<UISprite>();
 		UIButton button = t.GetComponent<UIButton>();
+		Light light = t.GetComponent<Light>();
 		screen.Append(path);
 		if (label != null) {
 			screen.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
@@ -184,6 +185,9 @@ public class Host
 		}
 		if (button != null && (!button.isEnabled || !button.enabled)) {
 			screen.Append(" (disabled)");
+		}
+		if (light != null) {
+			screen.Append(light.enabled ? " (on)" : " (off)");
 		}
 		screen.AppendLine();
 		for (int i = 0; i < t.childCount; i++) {

@@ -339,11 +339,10 @@ public class GameJobs : GameTest
 	public void TheLightSwitchTogglesTheRoomLight()
 	{
 		Enter(4);
-		Light light = Find("dLight").GetComponent<Light>();
 		Run("tap Gimmicks.OnLight");
-		Assert.False(light.enabled);
+		Assert.Contains("GameManager/dLight (off)", game.Show());
 		Run("tap Gimmicks.OnLight");
-		Assert.True(light.enabled);
+		Assert.Contains("GameManager/dLight (on)", game.Show());
 	}
 
 	[Fact]
