@@ -21,7 +21,10 @@ public static class Stages
 
 	public static void Register()
 	{
-		Engine.RegisterLevel(1, () => Build<Gimmick01>(1, "numSps=4 input=4", g => Panel(g, "tablet", "numSps")));
+		Engine.RegisterLevel(1, () => Build<Gimmick01>(1, "numSps=4 input=4", g => {
+			Sprites(g, "numSps", "game_number00");
+			Panel(g, "tablet", "numSps");
+		}));
 		Engine.RegisterLevel(2, () => Build<Gimmick02>(2, "mesh=4", g => {
 			Transform spot = Spot(g);
 			Item(spot, 1);
@@ -39,6 +42,7 @@ public static class Stages
 			Item(Spot(g), 6);
 			Item(Spot(g), 7);
 			Scene.Get<MeshRenderer>(g, "screen").enabled = false;
+			Sprites(g, "animals", "gimmick_st05_0");
 			Panel(g, "smartPhone", "animals");
 			Scene.Hide(g, "chDialog", "bunnyEar");
 		}));
@@ -56,6 +60,7 @@ public static class Stages
 			UIButton[] buttons = Enumerable.Range(0, 18).Select(i => Scene.Add<UIButton>(tablets[i / 9].transform, i.ToString())).ToArray();
 			Scene.Set(g, "numBtns", buttons);
 			Scene.Set(g, "numSps", buttons.Select(b => b.gameObject.AddComponent<UISprite>()).ToArray());
+			Sprites(g, "numSps", "clear");
 			Scene.Hide(g, "screen", "tablets");
 		}, "numBtns", "numSps"));
 		Engine.RegisterLevel(8, () => Build<Gimmick08>(8, "input=3 chairs=3", g => {
@@ -79,6 +84,7 @@ public static class Stages
 				Scene.Add<UIButton>(pazzle, i.ToString()).transform.localPosition = new Vector3(cell % 3 * 100, -(cell / 3) * 100, 0);
 			}
 			Panel(g, "pazzle", "select", "star");
+			Sprites(g, "numSps", "game_number00");
 			Panel(g, "tablet", "numSps");
 			Scene.Get<MeshRenderer>(g, "screen").enabled = false;
 			Scene.Hide(g, "gcBtn", "star", "select", "memo");
@@ -88,6 +94,7 @@ public static class Stages
 			Scene.Set(g, "roring", Turn);
 			Scene.Get<GameObject[]>(g, "backBtn")[1].SetActive(false);
 			Scene.Get<GameObject[]>(g, "frontBtn")[1].SetActive(false);
+			Sprites(g, "numSps", "game_number00");
 			Panel(g, "tablet", "numSps");
 		}));
 		Engine.RegisterLevel(11, () => Build<Gimmick11>(11, "colorNum=3 palette=3", g => {
@@ -120,8 +127,17 @@ public static class Stages
 	static void Chair(Gimmicks g)
 	{
 		Scene.Set(g, "roring", Turn);
+		Sprites(g, "numSps", "game_number00");
 		Panel(g, "tablet", "numSps");
 		Scene.Hide(g, "downBtn");
+	}
+
+	/// <summary>Gives each sprite of that field the sprite the scene starts it with.</summary>
+	static void Sprites(Gimmicks g, string field, string spriteName)
+	{
+		foreach (UISprite sprite in Scene.Get<UISprite[]>(g, field)) {
+			sprite.spriteName = spriteName;
+		}
 	}
 
 	/// <summary>Moves the parts under the panel, which starts hidden.</summary>

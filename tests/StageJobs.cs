@@ -13,6 +13,7 @@ public class StageJobs : GameTest
 		Assert.Equal("扉は開きそうにない\nどうにか脱出しないと・・・", Message());
 		Close();
 		Code("Gimmick01");
+		Assert.Equal("game_number00", Sprite("numSps0"));
 		Assert.Equal("うぅ…違うみたい…", Message());
 		Close();
 		Code("Gimmick01", 1, 2, 0, 3);
