@@ -21,10 +21,7 @@ public static class Stages
 
 	public static void Register()
 	{
-		Engine.RegisterLevel(1, () => Build<Gimmick01>(1, "numSps=4 input=4", g => {
-			Sprites(g, "numSps", "game_number00");
-			Panel(g, "tablet", "numSps");
-		}));
+		Engine.RegisterLevel(1, () => Build<Gimmick01>(1, "numSps=4 input=4", Tablet));
 		Engine.RegisterLevel(2, () => Build<Gimmick02>(2, "mesh=4", g => {
 			Transform spot = Spot(g);
 			Item(spot, 1);
@@ -84,8 +81,7 @@ public static class Stages
 				Scene.Add<UIButton>(pazzle, i.ToString()).transform.localPosition = new Vector3(cell % 3 * 100, -(cell / 3) * 100, 0);
 			}
 			Panel(g, "pazzle", "select", "star");
-			Sprites(g, "numSps", "game_number00");
-			Panel(g, "tablet", "numSps");
+			Tablet(g);
 			Scene.Get<MeshRenderer>(g, "screen").enabled = false;
 			Scene.Hide(g, "gcBtn", "star", "select", "memo");
 		}));
@@ -94,8 +90,7 @@ public static class Stages
 			Scene.Set(g, "roring", Turn);
 			Scene.Get<GameObject[]>(g, "backBtn")[1].SetActive(false);
 			Scene.Get<GameObject[]>(g, "frontBtn")[1].SetActive(false);
-			Sprites(g, "numSps", "game_number00");
-			Panel(g, "tablet", "numSps");
+			Tablet(g);
 		}));
 		Engine.RegisterLevel(11, () => Build<Gimmick11>(11, "colorNum=3 palette=3", g => {
 			Item(Spot(g), 11);
@@ -127,9 +122,15 @@ public static class Stages
 	static void Chair(Gimmicks g)
 	{
 		Scene.Set(g, "roring", Turn);
+		Tablet(g);
+		Scene.Hide(g, "downBtn");
+	}
+
+	/// <summary>The hidden tablet of four digits, each starting at 0.</summary>
+	static void Tablet(Gimmicks g)
+	{
 		Sprites(g, "numSps", "game_number00");
 		Panel(g, "tablet", "numSps");
-		Scene.Hide(g, "downBtn");
 	}
 
 	/// <summary>Gives each sprite of that field the sprite the scene starts it with.</summary>
