@@ -67,8 +67,9 @@ public class Gimmick03 : Gimmicks
 
     public void RoringChair()
     {
-        // Adds the rotation step to the current angles and tweens there over half a second; each
-        // tap turns it one more step.
+        // Ends a turn still running, then adds the rotation step to the angles and tweens there
+        // over half a second; each tap turns it one more step.
+        DOTween.Complete(chairBase);
         chairBase.DORotate(chairBase.eulerAngles + roring, 0.5f);
     }
 

@@ -67,7 +67,8 @@ public class Gimmick04 : Gimmicks
 
     public void RoringChair()
     {
-        // Each tap adds roring to the current angles and tweens there over 0.5 seconds.
+        // Each tap ends a turn still running, adds roring to the angles and tweens there over 0.5 seconds.
+        DOTween.Complete(chairBase);
         chairBase.DORotate(chairBase.eulerAngles + roring, 0.5f);
     }
 

@@ -84,6 +84,7 @@ public class Gimmick07 : Gimmicks
 
     public void RoringChair()
     {
+        DOTween.Complete(chairBase);
         chairBase.DORotate(chairBase.eulerAngles + roring, 0.5f);
     }
 

@@ -61,6 +61,7 @@ public class Gimmick09 : Gimmicks
 
     public void RoringChair()
     {
+        DOTween.Complete(chairBase);
         chairBase.DORotate(chairBase.eulerAngles + roring, 0.5f);
     }
 

@@ -42,6 +42,7 @@ public class Gimmick10 : Gimmicks
 
     public void RoringChair()
     {
+        DOTween.Complete(chairBase);
         chairBase.DORotate(chairBase.eulerAngles + roring, 0.25f);
     }
 

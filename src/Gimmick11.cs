@@ -71,6 +71,7 @@ public class Gimmick11 : Gimmicks
 
     public void RoringChair()
     {
+        DOTween.Complete(chairBase);
         chairBase.DORotate(chairBase.eulerAngles + roring, 0.5f);
     }
 

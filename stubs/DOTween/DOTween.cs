@@ -129,11 +129,11 @@ namespace DG.Tweening
 			return Play(null, duration, t => setter(endValue.Substring(0, (int)(endValue.Length * t))));
 		}
 
-		/// <summary>Ends the tweens with that id at once: end value set, OnComplete run.</summary>
+		/// <summary>Ends the tweens with that id or target at once: end value set, OnComplete run.</summary>
 		public static void Complete(object targetOrId, bool withCallbacks = false)
 		{
 			foreach (Tween tween in Tweens.ToArray()) {
-				if (Equals(tween.id, targetOrId) && Tweens.Remove(tween)) {
+				if ((Equals(tween.id, targetOrId) || ReferenceEquals(tween.target, targetOrId)) && Tweens.Remove(tween)) {
 					tween.Complete();
 				}
 			}
