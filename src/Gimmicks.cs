@@ -130,6 +130,7 @@ public class Gimmicks : MonoBehaviour {
 		// The button name must parse as a depth index, or int.Parse throws.
 		int num = int.Parse (UIButton.current.name);
 		moveUIs[directionCount].GetChild(depthCount).gameObject.SetActive(false);
+		gimmickUIs[directionCount].GetChild(depthCount).gameObject.SetActive(false);
 		if( moveUIs[directionCount].childCount > num ){
 			nowTapUI = moveUIs[directionCount].GetChild(num);
 			nowGimmick = gimmickUIs[directionCount].GetChild(num);
