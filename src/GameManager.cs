@@ -496,8 +496,9 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 			// title does not.
 			if (StageUI.activeSelf) {
 				ClearUIWaitShow();
+			} else {
+				ChangeBGM (PlayAudio.StageSelect,true);
 			}
-			ChangeBGM (PlayAudio.StageSelect,true);
 		}
 	}
 
