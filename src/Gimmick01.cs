@@ -29,7 +29,7 @@ public class Gimmick01 : Gimmicks
     {
         base.Start();
         // Talk dialog 1 is shown only on this stage, at scene start after base setup.
-        SingletonMonoBehaviourFast<GameManager>.Instance.showTalkDialog(1);
+        GameManager.Instance.showTalkDialog(1);
     }
 
     /// <summary>
@@ -84,13 +84,13 @@ public class Gimmick01 : Gimmicks
         if (input[0] == 1 && input[1] == 2 && input[2] == 0 && input[3] == 3)
         {
             anLockFlag = true;
-            SingletonMonoBehaviourFast<GameManager>.Instance.AnswerSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("やった！鍵が開いたっ！", 5);
+            GameManager.Instance.AnswerSE();
+            GameManager.Instance.showDialog("やった！鍵が開いたっ！", 5);
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.MissSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("うぅ…違うみたい…", 4);
+            GameManager.Instance.MissSE();
+            GameManager.Instance.showDialog("うぅ…違うみたい…", 4);
         } 
         tablet.SetActive(false);
     }
@@ -114,12 +114,12 @@ public class Gimmick01 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.DoorSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("扉は開きそうにない\nどうにか脱出しないと・・・", 2);
+            GameManager.Instance.DoorSE();
+            GameManager.Instance.showDialog("扉は開きそうにない\nどうにか脱出しないと・・・", 2);
         }
     }
 }

@@ -128,11 +128,11 @@ public class Gimmick02 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("今度は入力装置みたいなのがない\nどうやったら開くんだろう…", 2);
+            GameManager.Instance.showDialog("今度は入力装置みたいなのがない\nどうやったら開くんだろう…", 2);
         }
     }
 
@@ -172,7 +172,7 @@ public class Gimmick02 : Gimmicks
     /// </summary>
     public void eatTurkey()
     {
-        int useItem = SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem();
+        int useItem = GameManager.Instance.getSelectItem();
 
         // Item 1 is required here; the user dialog calls it a fork.
         if (useItem == 1)
@@ -182,11 +182,11 @@ public class Gimmick02 : Gimmicks
             turkey.SetActive(false);
             noTurkey.SetActive(true);
             SpoonBtn.SetActive(true);            
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("も、もうお腹いっぱい…食べられない…\nあれ？チキンの下に何か…", 4);
+            GameManager.Instance.showDialog("も、もうお腹いっぱい…食べられない…\nあれ？チキンの下に何か…", 4);
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("美味しそうなチキン！（ぐ～）\nフォークがあれば…！！", 5);
+            GameManager.Instance.showDialog("美味しそうなチキン！（ぐ～）\nフォークがあれば…！！", 5);
         }
     }
 
@@ -232,9 +232,9 @@ public class Gimmick02 : Gimmicks
     {
         // The selection is read before OnUseSelectItem, since using the item may clear the
         // selection.
-        int useItem = SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem();
+        int useItem = GameManager.Instance.getSelectItem();
 
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.OnUseSelectItem())
+        if (GameManager.Instance.OnUseSelectItem())
         {
             // If the spot already holds an item, that item goes back to the player through
             // OnTapItem before the new one is shown.
@@ -244,7 +244,7 @@ public class Gimmick02 : Gimmicks
                 // Meshes are indexed by item id minus one, so item 1 uses mesh[0]; ids must be 1
                 // or higher.
                 tb.mesh = mesh[useItem - 1];
-                SingletonMonoBehaviourFast<GameManager>.Instance.OnTapItem(t);
+                GameManager.Instance.OnTapItem(t);
             }
             else
             {
@@ -259,12 +259,12 @@ public class Gimmick02 : Gimmicks
             // otherwise a message is shown.
             if (t != -1)
             {
-                SingletonMonoBehaviourFast<GameManager>.Instance.OnTapItem(t);
+                GameManager.Instance.OnTapItem(t);
                 tb.gameObject.SetActive(false);
             }
             else
             {
-                SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("おけるものがない");
+                GameManager.Instance.showDialog("おけるものがない");
             }
             return -1;
         }
@@ -286,7 +286,7 @@ public class Gimmick02 : Gimmicks
         {
             compFlag = true;
             anLockFlag = true;
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("やった！鍵が開いたみたいっ！\nこの調子でどんどんいこー！", 5);
+            GameManager.Instance.showDialog("やった！鍵が開いたみたいっ！\nこの調子でどんどんいこー！", 5);
         }       
     }
 }

@@ -144,13 +144,13 @@ public class Gimmick03 : Gimmicks
         if (input[0] == 2 && input[1] == 1 && input[2] == 6 && input[3] == 3)
         {
             anLockFlag = true;
-            SingletonMonoBehaviourFast<GameManager>.Instance.AnswerSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("やたやたっ！\n私って天才かもー！！", 5);
+            GameManager.Instance.AnswerSE();
+            GameManager.Instance.showDialog("やたやたっ！\n私って天才かもー！！", 5);
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.MissSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("うぅ…違うみたい…", 4);
+            GameManager.Instance.MissSE();
+            GameManager.Instance.showDialog("うぅ…違うみたい…", 4);
         }
         // Closing the tablet here means a failed attempt returns to the room with the entered
         // digits kept.
@@ -175,12 +175,12 @@ public class Gimmick03 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
             // While locked the door only shows a hint; anLockFlag is set only by OnOk.
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("また入力装置がある\n今度はどうすれば開くんだろう", 1);
+            GameManager.Instance.showDialog("また入力装置がある\n今度はどうすれば開くんだろう", 1);
         }
     }
 }

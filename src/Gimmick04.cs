@@ -142,13 +142,13 @@ public class Gimmick04 : Gimmicks
         if (input[0] == 7 && input[1] == 9 && input[2] == 5 && input[3] == 2)
         {
             anLockFlag = true;
-            SingletonMonoBehaviourFast<GameManager>.Instance.AnswerSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("よーし！\nこの調子、この調子♪", 5);
+            GameManager.Instance.AnswerSE();
+            GameManager.Instance.showDialog("よーし！\nこの調子、この調子♪", 5);
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.MissSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("うぅ…違うみたい…", 4);
+            GameManager.Instance.MissSE();
+            GameManager.Instance.showDialog("うぅ…違うみたい…", 4);
         }
         tablet.SetActive(false);
     }
@@ -171,11 +171,11 @@ public class Gimmick04 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("フフフ！もうこの展開にも慣れたわっ！\n答えを探せばいいんでしょ！", 5);
+            GameManager.Instance.showDialog("フフフ！もうこの展開にも慣れたわっ！\n答えを探せばいいんでしょ！", 5);
         }
     }
 }

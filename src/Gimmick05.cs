@@ -76,13 +76,13 @@ public class Gimmick05 : Gimmicks
     public void SwitchOn()
     {   
         /// アンテナつける用
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem() == 7)
+        if (GameManager.Instance.getSelectItem() == 7)
         {
             Debug.Log("アンテナ選択状態でテレビを選択");
-            SingletonMonoBehaviourFast<GameManager>.Instance.OnUseSelectItem();
+            GameManager.Instance.OnUseSelectItem();
             bunnyEarFlag = true;
             bunnyEar.SetActive(true);
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("アンテナはこのテレビに付けるもの\nだったのねっ！", 5);
+            GameManager.Instance.showDialog("アンテナはこのテレビに付けるもの\nだったのねっ！", 5);
             return;
         }
 
@@ -94,11 +94,11 @@ public class Gimmick05 : Gimmicks
         }
 
         /// リモコン持ってなかったらつかない
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem() == 6)
+        if (GameManager.Instance.getSelectItem() == 6)
         {
             Debug.Log("リモコン選択状態でテレビを選択");
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("やった！テレビが映った！", 2);            
-            SingletonMonoBehaviourFast<GameManager>.Instance.OnUseSelectItem();
+            GameManager.Instance.showDialog("やった！テレビが映った！", 2);            
+            GameManager.Instance.OnUseSelectItem();
             switchFlag = true;
             screen.enabled = true;
             screen.material.mainTexture = ch[0];
@@ -106,7 +106,7 @@ public class Gimmick05 : Gimmicks
         else
         {
             Debug.Log("リモコン以外もしくは未選択状態でテレビを選択");
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("ずいぶん古いテレビ！\n…あれれ？映らないよ～",1);
+            GameManager.Instance.showDialog("ずいぶん古いテレビ！\n…あれれ？映らないよ～",1);
         }
     }
 
@@ -133,7 +133,7 @@ public class Gimmick05 : Gimmicks
         if (tapChannel == 1 && !bunnyEarFlag)
         {
             screen.material.mainTexture = ch[0];
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("あれー？\n2のチャンネルだけ映らない…", 2);
+            GameManager.Instance.showDialog("あれー？\n2のチャンネルだけ映らない…", 2);
             return;
         }
         // Other buttons use their number directly as the ch index, so ch needs an entry for each
@@ -189,13 +189,13 @@ public class Gimmick05 : Gimmicks
         if (password[0] == 3 && password[1] == 1 && password[2] == 5)
         {
             anLockFlag = true;
-            SingletonMonoBehaviourFast<GameManager>.Instance.AnswerSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("やったー！イズコちゃん天才っ\nフフフ！",5);
+            GameManager.Instance.AnswerSE();
+            GameManager.Instance.showDialog("やったー！イズコちゃん天才っ\nフフフ！",5);
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.MissSE();
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("うぅ…違うみたい…", 4);
+            GameManager.Instance.MissSE();
+            GameManager.Instance.showDialog("うぅ…違うみたい…", 4);
         }
         smartPhone.SetActive(false);
     }
@@ -218,11 +218,11 @@ public class Gimmick05 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("あれれ…\n今度はちょっと難しそう", 2);
+            GameManager.Instance.showDialog("あれれ…\n今度はちょっと難しそう", 2);
         }
     }
 }

@@ -148,11 +148,11 @@ public class Gimmick06 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("今度はどうやって脱出するんだろう",2);
+            GameManager.Instance.showDialog("今度はどうやって脱出するんだろう",2);
         }
     }
 
@@ -162,9 +162,9 @@ public class Gimmick06 : Gimmicks
     public void OpenPlank()
     {
         // Item 4 is consumed and the planks are swapped for the toilet door button.
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem() == 4)
+        if (GameManager.Instance.getSelectItem() == 4)
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.OnUseSelectItem();
+            GameManager.Instance.OnUseSelectItem();
             Debug.Log("バール選択状態で板を選択");
             planks.SetActive(false);
             plankBtn.SetActive(false);
@@ -175,7 +175,7 @@ public class Gimmick06 : Gimmicks
         else
         {
             Debug.Log("バール以外もしくは未選択状態で板を選択");
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("あれ？打ち付けられている木の釘が\n緩んでる気がする…",1);
+            GameManager.Instance.showDialog("あれ？打ち付けられている木の釘が\n緩んでる気がする…",1);
         }
     }
 
@@ -227,9 +227,9 @@ public class Gimmick06 : Gimmicks
             return;
         }
         /// ドライバー持ってなかったら直らない
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem() == 5)
+        if (GameManager.Instance.getSelectItem() == 5)
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.OnUseSelectItem();
+            GameManager.Instance.OnUseSelectItem();
             Debug.Log("ドライバー選択状態でPCを選択");
             repair = true;
             windows.enabled = true;
@@ -238,7 +238,7 @@ public class Gimmick06 : Gimmicks
         else
         {
             Debug.Log("ドライバー以外もしくは未選択状態でPCを選択");
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("んん？電源は入っているのにつかない・・・\nディスプレイのネジが外れかかってる",2);
+            GameManager.Instance.showDialog("んん？電源は入っているのにつかない・・・\nディスプレイのネジが外れかかってる",2);
         }
     }
 
@@ -268,8 +268,8 @@ public class Gimmick06 : Gimmicks
         if (artsRotate[0] == 0 && artsRotate[1] == 0 && artsRotate[2] == 0)
         {
             Debug.Log("AnLock");
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("扉のロックが外れる音がしたわ！", 5);
-            SingletonMonoBehaviourFast<GameManager>.Instance.AnswerSE();
+            GameManager.Instance.showDialog("扉のロックが外れる音がしたわ！", 5);
+            GameManager.Instance.AnswerSE();
             anLockFlag = true;
         }
     }

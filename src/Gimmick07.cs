@@ -97,22 +97,22 @@ public class Gimmick07 : Gimmicks
         // After the TV is on, taps only repeat a colour hint.
         if (onFlag)
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("赤と青どこかでみたような？",1);
+            GameManager.Instance.showDialog("赤と青どこかでみたような？",1);
             return;
         }
         /// リモコン持ってたらつく
-        if (SingletonMonoBehaviourFast<GameManager>.Instance.getSelectItem() == 6)
+        if (GameManager.Instance.getSelectItem() == 6)
         {
             Debug.Log("リモコン選択状態でテレビを選択");
             onFlag = true;
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("やった！テレビが映った！", 5);            
-            SingletonMonoBehaviourFast<GameManager>.Instance.OnUseSelectItem();
+            GameManager.Instance.showDialog("やった！テレビが映った！", 5);            
+            GameManager.Instance.OnUseSelectItem();
             screen.SetActive(true);
         }
         else
         {
             Debug.Log("リモコン以外もしくは未選択状態でテレビを選択");
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("リモコンが必要みたい！",2);
+            GameManager.Instance.showDialog("リモコンが必要みたい！",2);
         }
     }
 
@@ -170,8 +170,8 @@ public class Gimmick07 : Gimmicks
             {
                 anLockFlag = true;
                 door.SetActive(true);
-                SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("よーっし！\n意外と大したことなかったわねっ！",5);
-                SingletonMonoBehaviourFast<GameManager>.Instance.AnswerSE();
+                GameManager.Instance.showDialog("よーっし！\n意外と大したことなかったわねっ！",5);
+                GameManager.Instance.AnswerSE();
             }
             else
             {
@@ -185,8 +185,8 @@ public class Gimmick07 : Gimmicks
                     numBtns[i].enabled = true;
                 }
                 
-                SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("うぅ…違うみたい…",4);
-                SingletonMonoBehaviourFast<GameManager>.Instance.MissSE();
+                GameManager.Instance.showDialog("うぅ…違うみたい…",4);
+                GameManager.Instance.MissSE();
             }
             tablets[selectTabNum].SetActive(false);
             return;
@@ -211,11 +211,11 @@ public class Gimmick07 : Gimmicks
             Debug.Log("Open：げーむくりあ");
             anime.Play("Open");
             door.SetActive(false);
-            SingletonMonoBehaviourFast<GameManager>.Instance.OpenDoor();
+            GameManager.Instance.OpenDoor();
         }
         else
         {
-            SingletonMonoBehaviourFast<GameManager>.Instance.showDialog("な、な、なんとっ！\n入力装置が2台…！！",2);
+            GameManager.Instance.showDialog("な、な、なんとっ！\n入力装置が2台…！！",2);
         }
     }
 }
