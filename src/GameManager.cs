@@ -1267,12 +1267,10 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 	private IEnumerator PostTwitterImage(){
 		yield return new WaitForEndOfFrame ();
 		string fileName = "/share_logo.jpg";
-		string shareText = null;
-		shareText = string.Format("3D脱出ゲーム ミステリーアパートからの脱出\nAndroidアプリ配信中！\nDLはこちら→https://app.example/dl");
+		string shareText = "3D脱出ゲーム ミステリーアパートからの脱出\nAndroidアプリ配信中！\nDLはこちら→https://app.example/dl";
 		string filePath = Application.persistentDataPath + fileName;
 		if (!System.IO.File.Exists(filePath)) {
-			WWW www = null;
-			www = new WWW (Application.streamingAssetsPath + fileName);
+			WWW www = new WWW (Application.streamingAssetsPath + fileName);
 			yield return www;
 			System.IO.File.WriteAllBytes (filePath, www.bytes);
 		}
@@ -1280,8 +1278,7 @@ public class GameManager : SingletonMonoBehaviourFast<GameManager>
 	}
 	private IEnumerator PostLineImage(){
 		yield return new WaitForEndOfFrame ();
-		string shareText = null;
-		shareText = string.Format("3D脱出ゲーム ミステリーアパートからの脱出\nAndroidアプリ配信中！\nDLはこちら→https://app.example/dl");
-		Application.OpenURL ("http://line.naver.jp/R/msg/text/?" + WWW.EscapeURL (string.Format(shareText), System.Text.Encoding.UTF8));
+		string shareText = "3D脱出ゲーム ミステリーアパートからの脱出\nAndroidアプリ配信中！\nDLはこちら→https://app.example/dl";
+		Application.OpenURL ("http://line.naver.jp/R/msg/text/?" + WWW.EscapeURL (shareText, System.Text.Encoding.UTF8));
 	}
 }

@@ -69,7 +69,7 @@ public class Gimmick12 : Gimmicks {
 		boxRooms[nextRoomNum].gameObject.SetActive(true);
 		// The next room's matching door is on the opposite side, at (doorNum+2) mod 4. Going right
 		// (1) hides that room's left door (3).
-		boxRooms[nextRoomNum].HideDoor((int)Mathf.Repeat((float)(doorNum+2),4));
+		boxRooms[nextRoomNum].HideDoor((int)Mathf.Repeat(doorNum+2,4));
 		boxRooms[nowRoomNum].OpenDoor(doorNum);
 		Vector3 nextPos = boxRooms[nextRoomNum].transform.position;
 		Vector3[] pas = new Vector3[2];
@@ -88,7 +88,7 @@ public class Gimmick12 : Gimmicks {
 			// room.
 			cameraMove.nowDirection = cameraMove.directions[directionCount];
 			ChangeUI(boxRooms[nextRoomNum].moveUI, boxRooms[nextRoomNum].gimmickUI, boxRooms[nextRoomNum].moveUIs, boxRooms[nextRoomNum].gimmickUIs);
-			boxRooms[nextRoomNum].ShowDoor((int)Mathf.Repeat((float)(doorNum+2),4));
+			boxRooms[nextRoomNum].ShowDoor((int)Mathf.Repeat(doorNum+2,4));
 			nowRoomNum = nextRoomNum;
 			GameManager.Instance.movingFlag = false;
 		});
@@ -193,13 +193,13 @@ public class Gimmick12 : Gimmicks {
 		int num = int.Parse(UIButton.current.name);
 		input[num]--;
 		// The button name is the digit index. Repeat wraps the digit, so 0 minus 1 gives 9.
-		input[num] = (int)Mathf.Repeat((float)input[num], 10);
+		input[num] = (int)Mathf.Repeat(input[num], 10);
 		numLabel[num].text = st[input[num]];
 	}
 	public void OnPlus(){
 		int num = int.Parse(UIButton.current.name);
 		input[num]++;
-		input[num] = (int)Mathf.Repeat((float)input[num], 10);
+		input[num] = (int)Mathf.Repeat(input[num], 10);
 		numLabel[num].text = st[input[num]];
 	}
 	public void OnOk(){

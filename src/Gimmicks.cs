@@ -88,7 +88,7 @@ public class Gimmicks : MonoBehaviour {
 		directionCount++;
 		// Wraps the direction. With 4 directions, 3+1 becomes 0, and in OnPrev 0-1 becomes 3. The
 		// UI hidden above comes back through OnComp when the camera stops.
-		directionCount = (int)Mathf.Repeat((float)directionCount, childCount);
+		directionCount = (int)Mathf.Repeat(directionCount, childCount);
 		cameraMove.Move(directionCount);
 		
 	}
@@ -99,7 +99,7 @@ public class Gimmicks : MonoBehaviour {
 		moveUIs[directionCount].gameObject.SetActive(false);
 		gimmickUIs[directionCount].gameObject.SetActive(false);
 		directionCount--;
-		directionCount =(int)Mathf.Repeat((float)directionCount, childCount);
+		directionCount =(int)Mathf.Repeat(directionCount, childCount);
 		cameraMove.Move(directionCount);
 	}
 	
