@@ -252,17 +252,17 @@ public class Gimmick06 : Gimmicks
     public void RotationArt()
     {
         // The button name must be the picture index, 0 to 2.
-        int tapable = int.Parse(UIButton.current.name);
+        int tapArt = int.Parse(UIButton.current.name);
 
-        Vector3 a = arts[tapable].eulerAngles;
+        Vector3 a = arts[tapArt].eulerAngles;
 
         a.z += 90;
 
-        arts[tapable].eulerAngles = a;
+        arts[tapArt].eulerAngles = a;
         
-        artsRotate[tapable]++;
+        artsRotate[tapArt]++;
         // Each tap adds one quarter turn; four taps wrap back to 0, upright.
-        artsRotate[tapable] = (int)Mathf.Repeat(artsRotate[tapable], 4);
+        artsRotate[tapArt] = (int)Mathf.Repeat(artsRotate[tapArt], 4);
 
         /// 真っ直ぐなってたらクリアだよ
         if (artsRotate[0] == 0 && artsRotate[1] == 0 && artsRotate[2] == 0)

@@ -127,11 +127,11 @@ public class Gimmick07 : Gimmicks
             OpenDoor();
             return;
         }
-        int tapable = int.Parse(UIButton.current.name);
+        int tapTablet = int.Parse(UIButton.current.name);
         Debug.Log("showTab");
         // Remembers which tablet is open so OnCancel and a full entry close the right one.
-        selectTabNum = tapable;
-        tablets[tapable].SetActive(true);
+        selectTabNum = tapTablet;
+        tablets[tapTablet].SetActive(true);
     }
 
     /// <summary>
@@ -140,16 +140,16 @@ public class Gimmick07 : Gimmicks
     public void OnTapNumber()
     {
         // Button names are indices 0 to 17: under 9 are blue, the rest red.
-        int tapNumer = int.Parse(UIButton.current.name);
+        int tapNumber = int.Parse(UIButton.current.name);
 
         // A pressed button is disabled, so no number can be entered twice in one attempt.
-        input[count] = tapNumer;
+        input[count] = tapNumber;
         count++;
 
         ///修正画面
-        numSps[tapNumer].spriteName = "tablet_st07_number" + count;
-        numBtns[tapNumer].normalSprite = tapNumer < 9 ? "tablet_st07_blue_button" : "tablet_st07_red_button";
-        numBtns[tapNumer].enabled = false;
+        numSps[tapNumber].spriteName = "tablet_st07_number" + count;
+        numBtns[tapNumber].normalSprite = tapNumber < 9 ? "tablet_st07_blue_button" : "tablet_st07_red_button";
+        numBtns[tapNumber].enabled = false;
 
         // The answer is checked only after nine presses; input and password need at least nine
         // entries.
