@@ -5,7 +5,7 @@ using System.Web;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-21 of the whole game, one test each.</summary>
+/// <summary>The game around the stages, one test for each thing it does.</summary>
 public class GameJobs : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 22-33: each stage from stage select to the clear screen, with one wrong answer.</summary>
+/// <summary>Each stage from stage select to the clear screen, with one wrong answer.</summary>
 public class StageJobs : GameTest
 {
 	[Fact]
